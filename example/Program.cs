@@ -1,5 +1,5 @@
 // The engine's part, and no more: builds scene "Main" in code, runs its frames and plays a round for each
-// number of taps given: dotnet run --project example -- [--theme N] TAPS...
+// number of taps: dotnet run --project example -- [--theme N] TAPS...
 using System;
 using System.Linq;
 using UnityEngine;
@@ -24,8 +24,8 @@ public static class Program
             PlayRound(int.Parse(rounds[round]));
             Text score = Control.scoretext;
             Animator missed = UnityEngine.Object.FindObjectsOfType<Animator>().First(a => a.triggers.Contains("EndGame"));
-            Console.WriteLine($"round {round + 1}: score text {score.text}, end screen score {Control.EndScore.text} best {Control.bestscore.text}, music muted {Control.music.GetComponent<AudioSource>().mute}, missed tile triggers {string.Join(" ", missed.triggers)}");
-            Console.WriteLine($"  colours: tile {missed.GetComponent<Image>().color}, score text {score.color}, shadow {score.GetComponent<Shadow>().effectColor}, background {UnityEngine.Object.FindObjectsOfType<SpriteRenderer>()[0].color}");
+            Console.WriteLine($"round {round + 1}: score text {score.text}, end score {Control.EndScore.text}, best {Control.bestscore.text}, music muted {Control.music.GetComponent<AudioSource>().mute}, missed tile {string.Join(" ", missed.triggers)}");
+            Console.WriteLine($"  tile {missed.GetComponent<Image>().color}, score {score.color}, shadow {score.GetComponent<Shadow>().effectColor}, background {UnityEngine.Object.FindObjectsOfType<SpriteRenderer>()[0].color}");
         }
         Control.moresongs();
     }
@@ -36,7 +36,7 @@ public static class Program
         Engine.Load("Main");
     }
 
-    /// <summary>A press starts the round; the player taps a tile a frame until taps are done, and the round plays on until the end screen shows.</summary>
+    // A press starts the round; the player taps a tile a frame until the taps are done; the round ends with the end screen.
     public static void PlayRound(int taps)
     {
         Engine.Frame(true);
@@ -48,12 +48,12 @@ public static class Program
         }
     }
 
-    /// <summary>Taps the lowest tile on screen (5 units about the camera) that takes a tap, as the event system lets it.</summary>
+    // The lowest tile on screen (within 5 units of the camera) that takes a tap.
     public static bool TapLowestTile()
     {
-        float bottom = Camera.main.transform.position.y - 5;
+        float y = Camera.main.transform.position.y;
         GoUpTile tile = UnityEngine.Object.FindObjectsOfType<GoUpTile>()
-            .Where(t => t.GetComponent<Button>().interactable && t.GetComponent<Image>().raycastTarget && t.transform.position.y > bottom && t.transform.position.y < bottom + 10)
+            .Where(t => t.GetComponent<Button>().interactable && t.GetComponent<Image>().raycastTarget && Math.Abs(t.transform.position.y - y) < 5)
             .OrderBy(t => t.transform.position.y).FirstOrDefault();
         tile?.isPressed();
         return tile != null;
@@ -64,7 +64,6 @@ public static class Program
         GameObject camera = Make("Main Camera", null);
         camera.AddComponent<Camera>();
         camera.AddComponent<ThemeControl>().ThemeID = themeID;
-        camera.transform.position = new Vector3(0, 0, -10);
         // 356.79 UI units are 2.5 world units.
         GameObject canvas = Make("Canvas", null);
         canvas.transform.localScale = new Vector3(2.5f / 356.79f, 2.5f / 356.79f, 1);
@@ -74,21 +73,14 @@ public static class Program
         tile.AddComponent<ThemeImage>().ThemeColors = new[] { new Color(0, 0, 0, 1), new Color(0.4f, 0.2f, 0.6f, 1) };
         tile.AddComponent<Button>();
         tile.AddComponent<Animator>();
-        GameObject diepoint = Make("DiePoint", tile);
-        diepoint.transform.localPosition = new Vector3(0, 178, 0);
-        tile.AddComponent<GoUpTile>().diepoint = diepoint;
-        Engine.Prefab(tile);
+        tile.AddComponent<GoUpTile>().diepoint = Make("DiePoint", tile);
+        tile.GetComponent<GoUpTile>().diepoint.transform.localPosition = new Vector3(0, 178, 0);
+        Engine.Remove(tile);
         float[] lanes = { -270, -90, 90, 270 };
         float[] heights = { -534f, -177.21f, 179.58f };
         for (int i = 0; i < 3; i++)
             UnityEngine.Object.Instantiate(tile, new Vector3(lanes[2 - i], heights[i], 0), new Quaternion()).transform.SetParent(canvas.transform, false);
 
-        GameObject music = Make("Music", null);
-        music.AddComponent<AudioSource>();
-        GameObject starttext = Make("StartText", canvas);
-        starttext.AddComponent<Text>().text = "Tap to start";
-        starttext.AddComponent<Animator>();
-        GameObject deathcanvas = Make("EndScreen", canvas);
         GameObject score = Make("Score", canvas);
         score.AddComponent<Text>();
         score.AddComponent<ThemeText>().ThemeColors = new[] { new Color(0, 0, 0, 1), new Color(1, 1, 0, 1) };
@@ -101,15 +93,17 @@ public static class Program
         GameObject control = Make("GameControl", null);
         control.AddComponent<AudioSource>();
         Control = control.AddComponent<PianoTilesControl>();
-        Control.EndScore = Make("EndScore", deathcanvas).AddComponent<Text>();
-        Control.bestscore = Make("BestScore", deathcanvas).AddComponent<Text>();
-        Control.deathcanvas = deathcanvas;
+        Control.deathcanvas = Make("EndScreen", canvas);
+        Control.EndScore = Make("EndScore", Control.deathcanvas).AddComponent<Text>();
+        Control.bestscore = Make("BestScore", Control.deathcanvas).AddComponent<Text>();
         Control.scoretext = score.GetComponent<Text>();
         Control.Canvasm = canvas;
         Control.tile = tile;
         Control.positions = lanes;
-        Control.music = music;
-        Control.starttext = starttext;
+        Control.music = Make("Music", null);
+        Control.music.AddComponent<AudioSource>();
+        Control.starttext = Make("StartText", canvas);
+        Control.starttext.AddComponent<Animator>();
         Control.deathsound = new AudioClip();
     }
 

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine, not the engine: it renders nothing and plays no sound. It holds only the
-// members that src/ calls, and the frame loop (Engine) that the engine's player would run: example/ drives it.
+// Stand-in for the Unity engine, not the engine: it renders nothing and plays no sound. It holds the members
+// that src/ calls and the frame loop (Engine) that the engine's player runs; example/ drives it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,39 +11,23 @@ namespace UnityEngine
     {
         public float x, y, z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     }
 
-    public struct Quaternion
-    {
-    }
+    public struct Quaternion { }
 
     public struct Color
     {
         public float r, g, b, a;
 
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
+        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
     }
 
     public class Object
     {
-        /// <summary>
-        /// Copies the object with its components and children into the scene; the copy's references
-        /// into the original point at the copy.
-        /// </summary>
+        // The copy's references into the original point at the copy.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             var copies = new Dictionary<Object, Object>();
@@ -65,7 +49,7 @@ namespace UnityEngine
             copies[original.transform] = copy.transform;
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localScale = original.transform.localScale;
-            foreach (Component c in original.components.Where(c => c != original.transform))
+            foreach (Component c in original.components.Skip(1))
             {
                 Component clone = (Component)c.MemberwiseClone();
                 clone.gameObject = copy;
@@ -77,17 +61,10 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>The object and its children leave the scene at the end of the frame.</summary>
-        public static void Destroy(GameObject obj)
-        {
-            obj.destroyed = true;
-        }
+        public static void Destroy(GameObject obj) => obj.destroyed = true;
 
-        /// <summary>The components of type T on the scene's active objects.</summary>
-        public static T[] FindObjectsOfType<T>() where T : Component
-        {
-            return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
-        }
+        public static T[] FindObjectsOfType<T>() where T : Component =>
+            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
     }
 
     public class GameObject : Object
@@ -108,10 +85,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-        }
+        public void SetActive(bool value) => activeSelf = value;
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
@@ -145,14 +119,13 @@ namespace UnityEngine
 
         public Vector3 lossyScale => parent == null ? localScale : Map(parent.lossyScale, localScale, (a, b) => a * b);
 
-        /// <summary>The world position: the parent's, plus the parent's world scale times the local position.</summary>
         public Vector3 position
         {
             get => parent == null ? localPosition : Map(parent.position, Map(parent.lossyScale, localPosition, (a, b) => a * b), (a, b) => a + b);
             set => localPosition = parent == null ? value : Map(Map(value, parent.position, (a, b) => a - b), parent.lossyScale, (a, b) => a / b);
         }
 
-        /// <summary>The local values stay: src/ passes worldPositionStays false only.</summary>
+        // src/ passes worldPositionStays false only: the local values stay.
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             parent?.children.Remove(this);
@@ -165,15 +138,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        public void Invoke(string methodName, float time)
-        {
-            Engine.calls.Add((this, methodName, Engine.time + time, -1f));
-        }
+        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.calls.Add((this, methodName, Engine.time + time, repeatRate));
-        }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.calls.Add((this, methodName, Engine.time + time, repeatRate));
     }
 
     public class Camera : Component
@@ -190,30 +157,19 @@ namespace UnityEngine
     {
         public string[] triggers = { };
 
-        public void SetTrigger(string name)
-        {
-            triggers = triggers.Append(name).ToArray();
-        }
+        public void SetTrigger(string name) => triggers = triggers.Append(name).ToArray();
     }
 
-    public class AudioClip : Object
-    {
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Component
     {
         public bool mute, isPlaying;
         public AudioClip[] playedOnce = { };
 
-        public void Play()
-        {
-            isPlaying = true;
-        }
+        public void Play() => isPlaying = true;
 
-        public void PlayOneShot(AudioClip clip)
-        {
-            playedOnce = playedOnce.Append(clip).ToArray();
-        }
+        public void PlayOneShot(AudioClip clip) => playedOnce = playedOnce.Append(clip).ToArray();
     }
 
     public static class AudioListener
@@ -232,28 +188,19 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 
-        public static int GetInt(string key) => ints.TryGetValue(key, out int value) ? value : 0;
+        public static int GetInt(string key) => ints.GetValueOrDefault(key);
 
-        public static void SetInt(string key, int value)
-        {
-            ints[key] = value;
-        }
+        public static void SetInt(string key, int value) => ints[key] = value;
     }
 
     public static class Application
     {
-        public static void OpenURL(string url)
-        {
-            Console.WriteLine("open " + url);
-        }
+        public static void OpenURL(string url) => Console.WriteLine("open " + url);
     }
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
     }
 
     public static class Random
@@ -263,9 +210,7 @@ namespace UnityEngine
         public static int Range(int min, int max) => random.Next(min, max);
     }
 
-    /// <summary>
-    /// The engine's frame loop. Scenes holds the code that builds each scene; frames are 1/60 s.
-    /// </summary>
+    // The engine's frame loop; Scenes holds the code that builds each scene.
     public static class Engine
     {
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
@@ -275,7 +220,6 @@ namespace UnityEngine
         internal static float time;
         internal static string sceneToLoad;
 
-        /// <summary>Empties the scene and builds the named one.</summary>
         public static void Load(string scene)
         {
             objects.Clear();
@@ -284,13 +228,15 @@ namespace UnityEngine
             Scenes[scene]();
         }
 
-        /// <summary>Takes a built object and its children out of the scene, as a prefab for Instantiate.</summary>
-        public static void Prefab(GameObject prefab)
+        // Takes a prefab or a destroyed object out of the scene, with its children and their pending calls.
+        public static void Remove(GameObject g)
         {
-            Remove(prefab);
+            objects.Remove(g);
+            calls.RemoveAll(call => call.target.gameObject == g);
+            foreach (Transform child in g.transform.children)
+                Remove(child.gameObject);
         }
 
-        /// <summary>One frame; press is a press on the screen in this frame.</summary>
         public static void Frame(bool press = false)
         {
             Input.pressed = press;
@@ -308,32 +254,18 @@ namespace UnityEngine
                     Call(call.target, call.method);
                 }
             time += 1f / 60f;
-            Input.pressed = false;
             foreach (GameObject g in objects.Where(g => g.destroyed).ToArray())
             {
                 Remove(g);
                 g.transform.SetParent(null, false);
             }
             if (sceneToLoad != null)
-            {
-                string scene = sceneToLoad;
-                sceneToLoad = null;
-                Load(scene);
-            }
+                Load(sceneToLoad);
+            sceneToLoad = null;
         }
 
-        static void Remove(GameObject g)
-        {
-            objects.Remove(g);
-            calls.RemoveAll(call => call.target.gameObject == g);
-            foreach (Transform child in g.transform.children)
-                Remove(child.gameObject);
-        }
-
-        static void Call(MonoBehaviour target, string method)
-        {
+        static void Call(MonoBehaviour target, string method) =>
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, null);
-        }
     }
 }
 
@@ -341,11 +273,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// <summary>The scene is built anew at the end of the frame.</summary>
-        public static void LoadScene(string sceneName)
-        {
-            Engine.sceneToLoad = sceneName;
-        }
+        public static void LoadScene(string sceneName) => Engine.sceneToLoad = sceneName;
     }
 }
 
@@ -362,9 +290,7 @@ namespace UnityEngine.UI
         public string text;
     }
 
-    public class Image : Graphic
-    {
-    }
+    public class Image : Graphic { }
 
     public class Button : Component
     {
