@@ -98,13 +98,16 @@ public class GameTests
     [Fact]
     public void ConsecutiveTilesTakeAnotherLaneTwoAndAHalfUnitsHigher()
     {
-        var tiles = new List<(GoUpTile tile, Vector3 position)>();
-        Play(600, () => tiles.AddRange(Object.FindObjectsOfType<GoUpTile>().Where(t => !tiles.Any(s => s.tile == t)).Select(t => (t, t.transform.position))));
+        var tiles = new List<(GoUpTile tile, Vector3 position, float above)>();
+        Play(600, () => tiles.AddRange(Object.FindObjectsOfType<GoUpTile>().Where(t => !tiles.Any(s => s.tile == t))
+            .Select(t => (t, t.transform.position, t.transform.position.y - Camera.main.transform.position.y))));
         Assert.True(tiles.Count > 20);
         for (int i = 1; i < tiles.Count; i++)
         {
             Assert.NotEqual(tiles[i - 1].position.x, tiles[i].position.x);
             Assert.Equal(2.5, tiles[i].position.y - tiles[i - 1].position.y, 0.001);
+            // A tile spawns for each 2.5 units of camera travel, so each spawns as far above the camera.
+            Assert.Equal(tiles[^1].above, i < 3 ? tiles[^1].above : tiles[i].above, 0.25);
         }
     }
 
