@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -23,9 +24,9 @@ public static class Program
             }
             PlayRound(int.Parse(rounds[round]));
             Text score = Control.scoretext;
-            Animator missed = UnityEngine.Object.FindObjectsOfType<Animator>().First(a => a.triggers.Contains("EndGame"));
+            Animator missed = Object.FindObjectsOfType<Animator>().First(a => a.triggers.Contains("EndGame"));
             Console.WriteLine($"round {round + 1}: score text {score.text}, end score {Control.EndScore.text}, best {Control.bestscore.text}, music muted {Control.music.GetComponent<AudioSource>().mute}, missed tile {string.Join(" ", missed.triggers)}");
-            Console.WriteLine($"  tile {missed.GetComponent<Image>().color}, score {score.color}, shadow {score.GetComponent<Shadow>().effectColor}, background {UnityEngine.Object.FindObjectsOfType<SpriteRenderer>()[0].color}");
+            Console.WriteLine($"  colours: tile {missed.GetComponent<Image>().color}, text {score.color}, shadow {score.GetComponent<Shadow>().effectColor}, background {Object.FindObjectsOfType<SpriteRenderer>()[0].color}");
         }
         Control.moresongs();
     }
@@ -52,7 +53,7 @@ public static class Program
     public static bool TapLowestTile()
     {
         float y = Camera.main.transform.position.y;
-        GoUpTile tile = UnityEngine.Object.FindObjectsOfType<GoUpTile>()
+        GoUpTile tile = Object.FindObjectsOfType<GoUpTile>()
             .Where(t => t.GetComponent<Button>().interactable && t.GetComponent<Image>().raycastTarget && Math.Abs(t.transform.position.y - y) < 5)
             .OrderBy(t => t.transform.position.y).FirstOrDefault();
         tile?.isPressed();
@@ -79,7 +80,7 @@ public static class Program
         float[] lanes = { -270, -90, 90, 270 };
         float[] heights = { -534f, -177.21f, 179.58f };
         for (int i = 0; i < 3; i++)
-            UnityEngine.Object.Instantiate(tile, new Vector3(lanes[2 - i], heights[i], 0), new Quaternion()).transform.SetParent(canvas.transform, false);
+            Object.Instantiate(tile, new Vector3(lanes[2 - i], heights[i], 0), new Quaternion()).transform.SetParent(canvas.transform, false);
 
         GameObject score = Make("Score", canvas);
         score.AddComponent<Text>();

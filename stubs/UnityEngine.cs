@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-        public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
+        public override string ToString() => $"({r}, {g}, {b}, {a})";
     }
 
     public class Object
@@ -215,7 +215,7 @@ namespace UnityEngine
     {
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<(MonoBehaviour target, string method, float due, float repeat)> calls = new List<(MonoBehaviour, string, float, float)>();
+        internal static readonly List<(MonoBehaviour target, string method, float due, float repeat)> calls = new();
         static readonly HashSet<MonoBehaviour> startedBehaviours = new HashSet<MonoBehaviour>();
         internal static float time;
         internal static string sceneToLoad;

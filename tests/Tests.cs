@@ -61,14 +61,8 @@ public class AdsTests
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        action();
+        Console.SetOut(console);
         return output.ToString();
     }
 }
