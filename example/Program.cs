@@ -74,8 +74,9 @@ public static class Program
         tile.AddComponent<ThemeImage>().ThemeColors = new[] { new Color(0, 0, 0, 1), new Color(0.4f, 0.2f, 0.6f, 1) };
         tile.AddComponent<Button>();
         tile.AddComponent<Animator>();
-        tile.AddComponent<GoUpTile>().diepoint = Make("DiePoint", tile);
-        tile.GetComponent<GoUpTile>().diepoint.transform.localPosition = new Vector3(0, 178, 0);
+        GameObject diepoint = Make("DiePoint", tile);
+        diepoint.transform.localPosition = new Vector3(0, 178, 0);
+        tile.AddComponent<GoUpTile>().diepoint = diepoint;
         Engine.Remove(tile);
         float[] lanes = { -270, -90, 90, 270 };
         float[] heights = { -534f, -177.21f, 179.58f };

@@ -117,7 +117,7 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
 
-        public Vector3 lossyScale => parent == null ? localScale : Map(parent.lossyScale, localScale, (a, b) => a * b);
+        Vector3 lossyScale => parent == null ? localScale : Map(parent.lossyScale, localScale, (a, b) => a * b);
 
         public Vector3 position
         {
