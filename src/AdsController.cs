@@ -37,7 +37,7 @@ public class AdsController
 
     public void ShowVideoAdIfTimeToShow(Action action)
     {
-        if (IsItTimeToShowAd())
+        if (IsItTimeToShowAd() && AdsManager.Instance.IsVideoAdReady())
         {
             // Reset the window before showing so a second call during the ad does not trigger
             // another one.

@@ -14,6 +14,7 @@ public class UnityAds : AdsProviderBase
     {
         if (!IsVideoAdReady())
         {
+            FinalizeAd = null;
             return;
         }
 
@@ -49,10 +50,12 @@ public class UnityAds : AdsProviderBase
                 }
             case ShowResult.Skipped:
                 {
+                    FinalizeAd = null;
                     break;
                 }
             case ShowResult.Failed:
                 {
+                    FinalizeAd = null;
                     break;
                 }
         }
