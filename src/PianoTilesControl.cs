@@ -12,8 +12,8 @@ public class PianoTilesControl : MonoBehaviour
     private float positiony = 2.0f;
     private float posyui = -534f;
     public Text scoretext;
-    private int r = 0;
-    private int rbuves = 0;
+    private int lane = 0;
+    private int previousLane = 0;
     public GameObject Canvasm;
     private float speed = 7.0f;
     public GameObject tile;
@@ -116,17 +116,17 @@ public class PianoTilesControl : MonoBehaviour
         // Each 2.5 world units of camera travel spawns one tile 356.79 UI units higher.
         if (Camera.main.transform.position.y > positiony)
         {
-            rbuves = r;
+            previousLane = lane;
             // Rerolls until the lane differs from the previous one, so two tiles never share a
             // lane in a row.
-            while (r == rbuves)
+            while (lane == previousLane)
             {
                 // Upper bound is exclusive, so positions needs at least four entries.
-                r = UnityEngine.Random.Range(0, 4);
+                lane = UnityEngine.Random.Range(0, 4);
             }
             positiony += 2.5f;
-            GameObject bj = Instantiate(tile, new Vector3(positions[r], posyui, transform.position.z), transform.rotation);
-            bj.transform.SetParent(Canvasm.transform, false);
+            GameObject newTile = Instantiate(tile, new Vector3(positions[lane], posyui, transform.position.z), transform.rotation);
+            newTile.transform.SetParent(Canvasm.transform, false);
             posyui += 356.79f;
         }
     }
